@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LB_Utility.UnityHelper;
 using Rewired;
 using System;
 using LB_Utility.Singletons;
@@ -288,7 +287,7 @@ namespace ELLEDEX.InputUtils
             return rewiredPlayer.controllers.Joysticks[0];
         }
 
-        private void StopAllRumbles()
+        public void StopAllRumbles()
         {
             for(int i = 0; i < m_liPlayerOneRuntimeRumbleData.Count; i++)
             {

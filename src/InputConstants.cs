@@ -1,4 +1,3 @@
-using LB_Utility.UnityHelper;
 using Rewired;
 using UnityEngine;
 

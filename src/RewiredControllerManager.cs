@@ -3,7 +3,6 @@ using LB_Utility.Unity;
 using Rewired;
 using Rewired.Components;
 using Rewired.Integration.UnityUI;
-using Rewired.UI.ControlMapper;
 using UnityEngine;
 using UnityEngine.Localization;
 
@@ -571,7 +570,10 @@ namespace ELLEDEX.InputUtils
             ControllerType eControllerType = eGetLastActiveControllerType(_rePlayer);
             // If changed set changed controller type
             if (eControllerType != m_arLastActiveControllerTypePerPlayer[_rePlayer.id])
+            {
+                LogControlDeviceChange(eControllerType, _rePlayer.id);
                 SetLastActiveControllerType(eControllerType, _rePlayer);
+            }
         }
 
         /// <summary>
