@@ -17,7 +17,7 @@ namespace InputUtils.Tests
     /// </summary>
     public abstract class SceneTest
     {
-        protected const float c_fFrame = 0.1f;
+        protected const float c_fFrame = 0.125f;
 
         protected ExampleScene m_scene;
         protected RewiredControllerManager Manager => m_scene.Manager;
@@ -27,6 +27,12 @@ namespace InputUtils.Tests
             m_scene = ExampleScene.Build(_arPlayers);
             EngineHost.Step(c_fFrame);
             return m_scene.Manager;
+        }
+
+        protected static void Step(int _iFrames)
+        {
+            for (int i = 0; i < _iFrames; i++)
+                EngineHost.Step(c_fFrame);
         }
 
         protected static InputManager.PlayerSetup PlayerWith(bool _bKeyboard, bool _bMouse, params bool[] _arJoysticksSupportVibration)
