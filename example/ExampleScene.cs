@@ -42,9 +42,6 @@ namespace ELLEDEX.InputUtils.Example
             scene.InputManagerPrefab.players.AddRange(_arPlayers);
             scene.InputManagerPrefab.buttonMaps[(ControllerType.Joystick, "South")] = RewiredConsts.Actions.UINAVIGATION_UISUBMIT;
             scene.InputManagerPrefab.buttonMaps[(ControllerType.Joystick, "East")] = RewiredConsts.Actions.UINAVIGATION_UICANCEL;
-            scene.InputManagerPrefab.buttonMaps[(ControllerType.Keyboard, "Return")] = RewiredConsts.Actions.UINAVIGATION_UISUBMIT;
-            scene.InputManagerPrefab.buttonMaps[(ControllerType.Keyboard, "Escape")] = RewiredConsts.Actions.UINAVIGATION_UICANCEL;
-            scene.InputManagerPrefab.buttonMaps[(ControllerType.Mouse, "Left Mouse Button")] = RewiredConsts.Actions.ENTITYBASE_CLICKTOMOVE;
 
             RewiredStandaloneInputModule inputModule = goPrefab.AddComponent<RewiredStandaloneInputModule>();
             inputModule.SubmitActionId = RewiredConsts.Actions.UINAVIGATION_UISUBMIT;

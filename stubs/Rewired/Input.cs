@@ -16,12 +16,10 @@ namespace Rewired
     public struct InputActionEventData
     {
         public readonly int playerId;
-        public readonly int actionId;
 
-        internal InputActionEventData(int _iPlayerId, int _iActionId)
+        internal InputActionEventData(int _iPlayerId)
         {
             playerId = _iPlayerId;
-            actionId = _iActionId;
         }
     }
 

@@ -6,6 +6,22 @@ using System.Linq;
 namespace Rewired
 {
     /// <summary>
+    /// A rule set instance of a player, by its id in the plug-in's editor data.
+    /// </summary>
+    public abstract class ControllerRuleSet
+    {
+        public int id { get; }
+        public bool enabled { get; set; }
+
+        protected ControllerRuleSet(int _iId)
+        {
+            id = _iId;
+        }
+
+        internal static int[] arGetEnabledIds(IEnumerable<ControllerRuleSet> _ruleSets) => _ruleSets.Where(ruleSet => ruleSet.enabled).Select(ruleSet => ruleSet.id).ToArray();
+    }
+
+    /// <summary>
     /// A player's map-enabler rule sets.
     /// </summary>
     public class ControllerMapEnabler
@@ -17,14 +33,10 @@ namespace Rewired
         /// </summary>
         public int[] ruleSetIdsInEffect { get; internal set; } = new int[0];
 
-        public class RuleSet
+        public class RuleSet : ControllerRuleSet
         {
-            public int id { get; }
-            public bool enabled { get; set; }
-
-            internal RuleSet(int _iId)
+            internal RuleSet(int _iId) : base(_iId)
             {
-                id = _iId;
             }
         }
     }
@@ -50,18 +62,14 @@ namespace Rewired
 
         public void Apply()
         {
-            ruleSetIdsInEffect = ruleSets.Where(ruleSet => ruleSet.enabled).Select(ruleSet => ruleSet.id).ToArray();
-            m_mapEnabler.ruleSetIdsInEffect = m_mapEnabler.ruleSets.Where(ruleSet => ruleSet.enabled).Select(ruleSet => ruleSet.id).ToArray();
+            ruleSetIdsInEffect = ControllerRuleSet.arGetEnabledIds(ruleSets);
+            m_mapEnabler.ruleSetIdsInEffect = ControllerRuleSet.arGetEnabledIds(m_mapEnabler.ruleSets);
         }
 
-        public class RuleSet
+        public class RuleSet : ControllerRuleSet
         {
-            public int id { get; }
-            public bool enabled { get; set; }
-
-            internal RuleSet(int _iId)
+            internal RuleSet(int _iId) : base(_iId)
             {
-                id = _iId;
             }
         }
     }

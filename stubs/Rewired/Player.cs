@@ -11,12 +11,12 @@ namespace Rewired
             new List<(Action<InputActionEventData>, UpdateLoopType, InputActionEventType, int)>();
 
         public int id { get; }
-        public ControllerHelper controllers { get; }
+        public PlayerControllers controllers { get; }
 
         internal Player(int _iId, List<Controller> _liControllers)
         {
             id = _iId;
-            controllers = new ControllerHelper(_liControllers);
+            controllers = new PlayerControllers(_liControllers);
         }
 
         public void AddInputEventDelegate(Action<InputActionEventData> _callback, UpdateLoopType _eUpdateLoop, InputActionEventType _eEventType, int _iActionId)
@@ -34,7 +34,7 @@ namespace Rewired
         /// </summary>
         internal void RaiseInputEvent(int _iActionId, InputActionEventType _eEventType)
         {
-            InputActionEventData data = new InputActionEventData(id, _iActionId);
+            InputActionEventData data = new InputActionEventData(id);
             foreach (var inputEventDelegate in m_liInputEventDelegates.ToArray())
             {
                 if (inputEventDelegate.iActionId == _iActionId && inputEventDelegate.eEventType == _eEventType && inputEventDelegate.eUpdateLoop == UpdateLoopType.Update)
@@ -42,11 +42,11 @@ namespace Rewired
             }
         }
 
-        public class ControllerHelper
+        public class PlayerControllers
         {
             internal readonly List<Controller> m_liControllers;
 
-            internal ControllerHelper(List<Controller> _liControllers)
+            internal PlayerControllers(List<Controller> _liControllers)
             {
                 m_liControllers = _liControllers;
                 Joysticks = _liControllers.OfType<Joystick>().ToList();
@@ -55,7 +55,7 @@ namespace Rewired
             public IList<Joystick> Joysticks { get; }
             public int joystickCount => Joysticks.Count;
             public bool hasMouse => m_liControllers.Any(controller => controller.type == ControllerType.Mouse);
-            public MapHelper maps { get; } = new MapHelper();
+            public PlayerMaps maps { get; } = new PlayerMaps();
 
             /// <summary>
             /// Of this player's controllers the one used most recently; null before any was used.
@@ -67,12 +67,12 @@ namespace Rewired
             }
         }
 
-        public class MapHelper
+        public class PlayerMaps
         {
             public ControllerMapEnabler mapEnabler { get; }
             public ControllerMapLayoutManager layoutManager { get; }
 
-            internal MapHelper()
+            internal PlayerMaps()
             {
                 mapEnabler = new ControllerMapEnabler();
                 layoutManager = new ControllerMapLayoutManager(mapEnabler);

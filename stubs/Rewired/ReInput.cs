@@ -14,9 +14,9 @@ namespace Rewired
         internal static long s_lActivityCount;
 
         public static bool isReady => s_inputManager != null;
-        public static PlayerHelper players { get; } = new PlayerHelper();
-        public static ControllerHelper controllers { get; } = new ControllerHelper();
-        public static MappingHelper mapping { get; } = new MappingHelper();
+        public static PlayerList players { get; } = new PlayerList();
+        public static MachineControllers controllers { get; } = new MachineControllers();
+        public static RuleSetLibrary mapping { get; } = new RuleSetLibrary();
         public static UserDataStore userDataStore => s_inputManager?.userDataStore;
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Rewired
             }
         }
 
-        public class PlayerHelper
+        public class PlayerList
         {
             internal readonly List<Player> m_liPlayers = new List<Player>();
 
@@ -84,13 +84,13 @@ namespace Rewired
             public Player GetPlayer(int _iPlayerId) => _iPlayerId >= 0 && _iPlayerId < m_liPlayers.Count ? m_liPlayers[_iPlayerId] : null;
         }
 
-        public class ControllerHelper
+        public class MachineControllers
         {
             public Keyboard Keyboard { get; internal set; }
             public Mouse Mouse { get; internal set; }
         }
 
-        public class MappingHelper
+        public class RuleSetLibrary
         {
             public ControllerMapEnabler.RuleSet GetControllerMapEnablerRuleSetInstance(int _iRuleSetId) => new ControllerMapEnabler.RuleSet(_iRuleSetId);
 

@@ -24,8 +24,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
@@ -70,14 +69,10 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
-    {
-    }
-
     /// <summary>
     /// A box around its GameObject's position.
     /// </summary>
-    public class BoxCollider : Collider
+    public class BoxCollider : Component
     {
         public Vector3 center;
         public Vector3 size = new Vector3(1.0f, 1.0f, 1.0f);

@@ -12,10 +12,6 @@ namespace UnityEngine.Localization
         public string TableReference;
         public string TableEntryReference;
 
-        public LocalizedString()
-        {
-        }
-
         public LocalizedString(string _strTable, string _strEntry)
         {
             TableReference = _strTable;

@@ -16,8 +16,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Vector3(Vector2 _v2) => new Vector3(_v2.x, _v2.y, 0.0f);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -46,7 +44,6 @@ namespace UnityEngine
         public const float Infinity = float.PositiveInfinity;
 
         public static int Clamp(int _iValue, int _iMin, int _iMax) => Math.Clamp(_iValue, _iMin, _iMax);
-        public static float Clamp(float _fValue, float _fMin, float _fMax) => Math.Clamp(_fValue, _fMin, _fMax);
         public static float Clamp01(float _fValue) => Math.Clamp(_fValue, 0.0f, 1.0f);
         public static int Max(int _a, int _b) => Math.Max(_a, _b);
     }
@@ -81,9 +78,7 @@ namespace UnityEngine
 
     public enum QueryTriggerInteraction
     {
-        UseGlobal,
-        Ignore,
-        Collide
+        UseGlobal
     }
 
     public struct Keyframe
