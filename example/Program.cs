@@ -19,9 +19,9 @@ namespace ELLEDEX.InputUtils.Example
             EngineHost.Step(0.1f);
             manager.PushControllerMapRuleSetAllPlayers(ControllerMapRuleSet.EntityDefault);
             scene.Rumble.StartControllerRumble(1, RumbleData.RumbleType.Burst, RumbleData.RumbleStrength.Medium);
-            RewiredControllerManager.GetFirstJoystickOfPlayer(1).PressButton("South");
-
             Joystick joystick = RewiredControllerManager.GetFirstJoystickOfPlayer(1);
+            joystick.PressButton("South");
+
             Vector3 v3Ground = default;
             for (int iFrame = 1; iFrame <= 8; iFrame++)
             {

@@ -67,7 +67,6 @@ namespace Rewired.Components
 
 namespace Rewired.Integration.UnityUI
 {
-
     /// <summary>
     /// Feeds the UI from the players' input.
     /// </summary>

@@ -52,8 +52,7 @@ namespace UnityEngine
         /// <summary>
         /// The first enabled camera of the scene.
         /// </summary>
-        public static Camera main => EngineHost.s_liSceneObjects.Where(go => go.activeSelf)
-            .SelectMany(go => go.m_liComponents).OfType<Camera>().FirstOrDefault(camera => camera.enabled);
+        public static Camera main => EngineHost.ActiveComponents<Camera>().FirstOrDefault(camera => camera.enabled);
 
         public Vector3 ScreenToViewportPoint(Vector3 _v3Position)
         {
@@ -90,8 +89,7 @@ namespace UnityEngine
             float fNearest = _fMaxDistance;
             bool bHit = false;
 
-            foreach (BoxCollider collider in EngineHost.s_liSceneObjects.Where(go => go.activeSelf && (_iLayerMask & (1 << go.layer)) != 0)
-                .SelectMany(go => go.m_liComponents).OfType<BoxCollider>())
+            foreach (BoxCollider collider in EngineHost.ActiveComponents<BoxCollider>().Where(collider => (_iLayerMask & (1 << collider.gameObject.layer)) != 0))
             {
                 Vector3 v3Center = collider.transform.position + collider.center;
                 float fEnter = 0.0f;
