@@ -256,7 +256,7 @@ namespace ELLEDEX.InputUtils
 
             m_inputModule = inputManager.GetComponentInChildren<RewiredStandaloneInputModule>();
             // m_playerMouse stays null when the module has no player mice, and
-            // UpdateCursorVisibility reads it without a null check.
+            // UpdateCursorVisibility then counts every player.
             if (m_inputModule.PlayerMice.Count > 0)
                 m_playerMouse = m_inputModule.PlayerMice[0];
 
@@ -633,8 +633,9 @@ namespace ELLEDEX.InputUtils
             // player moves into or out of joystick mode.
             bool wasJoyActive = bJoystickInput(_rePlayer.id);
             
-            if (wasJoyActive)
-                m_arLastActiveControllerTimePerPlayer[_rePlayer.id] = _rePlayer.controllers.Joysticks[0].GetLastTimeActive();
+            // Keeps the later of the new device's time and the joystick's.
+            if (wasJoyActive && _rePlayer.controllers.joystickCount > 0)
+                m_arLastActiveControllerTimePerPlayer[_rePlayer.id] = System.Math.Max(m_arLastActiveControllerTimePerPlayer[_rePlayer.id], _rePlayer.controllers.Joysticks[0].GetLastTimeActive());
 
             m_arLastActiveControllerTypePerPlayer[_rePlayer.id] = _eControllerType;
             
@@ -691,7 +692,7 @@ namespace ELLEDEX.InputUtils
             {
                 Cursor.visible = false;
             }
-            else if (m_playerMouse.enabled)
+            else if (m_playerMouse != null && m_playerMouse.enabled)
             {
                 // When the Rewired player mouse is enabled, only the player who owns it decides
                 // whether the cursor is shown.

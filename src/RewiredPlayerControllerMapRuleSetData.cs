@@ -133,8 +133,9 @@ namespace ELLEDEX.InputUtils
                 }
             }
 
-            // The enabled flag is set only when the new entry lands on top. For example, pushing
-            // priority 0 onto a stack topped by priority 2 inserts it lower and returns false.
+            // The enabled flag is set only when the new entry lands on top and no blocker is
+            // registered. For example, pushing priority 0 onto a stack topped by priority 2
+            // inserts it lower and returns false.
             if (bAddRuleSetToList(_eRuleSet, _iPriority))
             {
                 SetTopRuleSetEnabled(true);
@@ -150,7 +151,8 @@ namespace ELLEDEX.InputUtils
 
         /// <summary>
         /// Removes only the most recent entry of this rule set; duplicates lower in the stack stay.
-        /// The new top is always re-enabled and the layout reapplied, even when nothing matched.
+        /// The new top is re-enabled unless input is blocked, and the layout reapplied, even when
+        /// nothing matched.
         /// </summary>
         internal void PopControllerMapRuleSet(ControllerMapRuleSet _eRuleSet)
         {
@@ -198,6 +200,11 @@ namespace ELLEDEX.InputUtils
 
         private void SetControllerMapRuleSetEnabled(ControllerMapRuleSet _eRuleSet, bool _bEnabled)
         {
+            // While a blocker is registered, NoControls stays enabled and no other set is enabled,
+            // whatever a push or pop asks for.
+            if (m_hashInputBlockers.Count > 0 && _bEnabled != (_eRuleSet == ControllerMapRuleSet.NoControls))
+                return;
+
             // Throws KeyNotFoundException for a rule set that was not cached during
             // initialisation.
             m_dictRuleSetTypeMap[_eRuleSet].enabled = _bEnabled;
@@ -283,8 +290,8 @@ namespace ELLEDEX.InputUtils
                 return;
             }
 
-            // The stack top is restored only once the last blocker is gone. Pushes made while
-            // blocked enable their set immediately, despite the block.
+            // The stack top is restored only once the last blocker is gone, including a set pushed
+            // while blocked.
             if (m_hashInputBlockers.Count == 0)
             {
                 SetControllerMapRuleSetEnabled(ControllerMapRuleSet.NoControls, false);

@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using ELLEDEX.InputUtils;
 using ELLEDEX.InputUtils.Example;
 using Rewired;
+using Rewired.Integration.UnityUI;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +51,11 @@ namespace InputUtils.Tests
             RewiredControllerManager.GetFirstJoystickOfPlayer(1).PressButton("East");
             EngineHost.Step(c_fFrame);
             Assert.Same(ReInput.players.GetPlayer(1), Manager.GetLastActivePlayer());
+
+            // Leaving joystick mode keeps the new device's time.
+            ReInput.controllers.Keyboard.PressButton("W");
+            EngineHost.Step(c_fFrame);
+            Assert.Same(ReInput.players.GetPlayer(0), Manager.GetLastActivePlayer());
         }
 
         [Fact]
@@ -114,6 +120,12 @@ namespace InputUtils.Tests
             Manager.PlayerMouse.enabled = false;
             EngineHost.Step(c_fFrame);
             Assert.False(Cursor.visible);
+
+            // An input module without player mice counts every player too.
+            m_scene = ExampleScene.Build(PlayerWith(false, false, true), PlayerWith(false, true));
+            m_scene.InputManagerPrefab.GetComponentInChildren<RewiredStandaloneInputModule>().PlayerMice.Clear();
+            EngineHost.Step(c_fFrame);
+            Assert.True(Cursor.visible);
         }
 
         [Fact]

@@ -96,10 +96,18 @@ namespace InputUtils.Tests
             Manager.RemovePlayerInputBlocker(0, new GameObject());
             Assert.Equal(new[] { MapEnablerIds.NO_CONTROLS }, MapEnablerIdsInEffect(0));
 
-            // A set pushed while blocked is the top once the last blocker is gone.
+            // Sets pushed or popped while blocked wait for the last blocker to go.
+            Manager.PushControllerMapRuleSet(0, ControllerMapRuleSet.PauseMenu);
+            Manager.PopControllerMapRuleSet(0, ControllerMapRuleSet.PauseMenu);
             Manager.PushControllerMapRuleSet(0, ControllerMapRuleSet.UINavigation);
+            Assert.Equal(new[] { MapEnablerIds.NO_CONTROLS }, MapEnablerIdsInEffect(0));
             Manager.RemovePlayerInputBlocker(0, goSecondBlocker);
             Assert.Equal(new[] { MapEnablerIds.UI_NAVIGATION }, MapEnablerIdsInEffect(0));
+
+            // A push over NoControls on top keeps it enabled while blocked.
+            Manager.AddPlayerInputBlocker(1, goFirstBlocker);
+            Manager.PushControllerMapRuleSet(1, ControllerMapRuleSet.EntityDefault);
+            Assert.Equal(new[] { MapEnablerIds.NO_CONTROLS }, MapEnablerIdsInEffect(1));
         }
 
         [Fact]

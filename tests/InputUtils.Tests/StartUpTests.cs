@@ -61,6 +61,11 @@ namespace InputUtils.Tests
             Assert.Equal(ControllerType.Joystick, Manager.eGetLastActiveControllerType(2));
             // Ids past the players fall back to Joystick.
             Assert.Equal(ControllerType.Joystick, Manager.eGetLastActiveControllerType(3));
+
+            // A player in joystick mode without a joystick leaves it for the keyboard.
+            ReInput.controllers.Keyboard.PressButton("W");
+            EngineHost.Step(c_fFrame);
+            Assert.Equal(ControllerType.Keyboard, Manager.eGetLastActiveControllerType(2));
         }
 
         [Fact]
