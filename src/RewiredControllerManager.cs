@@ -234,13 +234,13 @@ namespace ELLEDEX.InputUtils
         /// <summary>
         /// Get ID of the current top-most ruleset on the stack for the player.
         /// </summary>
-        /// <param name="_iPlayedID">Player Input of player to get ruleset for</param>
+        /// <param name="_iPlayerID">Player Input of player to get ruleset for</param>
         /// <returns>Active ControllerMapRuleSet object</returns>
-        public ControllerMapRuleSet GetActiveRuleSet(int _iPlayedID)
+        public ControllerMapRuleSet GetActiveRuleSet(int _iPlayerID)
         {
             // The id is clamped to 0..1, so any id above 1 reads player 1's rule set and any
             // negative id reads player 0's.
-            int iPlayer = Mathf.Clamp(_iPlayedID, 0, 1);
+            int iPlayer = Mathf.Clamp(_iPlayerID, 0, 1);
             return m_arControllerMapRuleSetDatas[iPlayer].GetActiveRuleSet();
         }
 
@@ -536,12 +536,12 @@ namespace ELLEDEX.InputUtils
         /// </summary>
         /// <param name="o_hit">Output parameter storing ray cast hit result</param>
         /// <param name="_layerMask">Layer Mask to exclusively raycast against</param>
-        /// <param name="_querryTriggers">Whether to raycast against triggers or only collider</param>
-        public bool bMouseRaycast(out RaycastHit o_hit, LayerMask _layerMask, QueryTriggerInteraction _querryTriggers = QueryTriggerInteraction.UseGlobal)
+        /// <param name="_queryTriggers">Whether to raycast against triggers or only collider</param>
+        public bool bMouseRaycast(out RaycastHit o_hit, LayerMask _layerMask, QueryTriggerInteraction _queryTriggers = QueryTriggerInteraction.UseGlobal)
         {
             // Throws when Camera.main is null. It uses the last stored screen position, which is
             // only refreshed while a player is in mouse or keyboard mode.
-            return Physics.Raycast(Camera.main.ScreenPointToRay(v3MouseScreenPos), out o_hit, Mathf.Infinity, _layerMask, _querryTriggers);
+            return Physics.Raycast(Camera.main.ScreenPointToRay(v3MouseScreenPos), out o_hit, Mathf.Infinity, _layerMask, _queryTriggers);
         }
         
         /// <summary>
@@ -550,11 +550,11 @@ namespace ELLEDEX.InputUtils
         /// <param name="o_hit">Output parameter storing raycast hit result</param>
         /// <param name="o_ray">Output parameter storing ray cast data</param>
         /// <param name="_layerMask">Layer Mask to exclusively raycast against</param>
-        /// <param name="_querryTriggers">Whether to raycast against triggers or only collider</param>
-        public bool bMouseRaycast(out RaycastHit o_hit, out Ray o_ray, LayerMask _layerMask, QueryTriggerInteraction _querryTriggers = QueryTriggerInteraction.UseGlobal)
+        /// <param name="_queryTriggers">Whether to raycast against triggers or only collider</param>
+        public bool bMouseRaycast(out RaycastHit o_hit, out Ray o_ray, LayerMask _layerMask, QueryTriggerInteraction _queryTriggers = QueryTriggerInteraction.UseGlobal)
         {
             o_ray = Camera.main.ScreenPointToRay(v3MouseScreenPos);
-            return Physics.Raycast(o_ray, out o_hit, Mathf.Infinity, _layerMask, _querryTriggers);
+            return Physics.Raycast(o_ray, out o_hit, Mathf.Infinity, _layerMask, _queryTriggers);
         }
 
         /// <summary>
@@ -609,9 +609,9 @@ namespace ELLEDEX.InputUtils
             {
                 // The mouse time uses button changes only, so moving the mouse does not update the
                 // stored time.
-                double dlastActiveTime = _controller.GetLastTimeAnyButtonChanged();
-                if (dlastActiveTime > dLastActiveTime)
-                    dLastActiveTime = dlastActiveTime;
+                double dButtonChangedTime = _controller.GetLastTimeAnyButtonChanged();
+                if (dButtonChangedTime > dLastActiveTime)
+                    dLastActiveTime = dButtonChangedTime;
             }
             else if (eControllerType == ControllerType.Keyboard || eControllerType == ControllerType.Joystick)
             {
