@@ -159,7 +159,7 @@ namespace ELLEDEX.InputUtils
                 // Stops the whole joystick, not only the expired rumble. If another rumble is
                 // still active, it sets the motors again on the next frame.
                 StopControllerRumble(runtimeRumble.Item2);
-                runtimeRumble.Item1.Dipose();
+                runtimeRumble.Item1.Dispose();
             }
         }
 
@@ -220,11 +220,10 @@ namespace ELLEDEX.InputUtils
             // A value of -1 means no override. A duration of zero makes the division produce NaN
             // or infinity before clamping.
             float fDuration = _rumbleRuntimeData.m_fDurationOverride == -1.0f ? _rumbleRuntimeData.m_rumbleData.fDuration : _rumbleRuntimeData.m_fDurationOverride;
-            float fStartTime = _rumbleRuntimeData.m_fStartTime;
 
             // For example, 0.5 s after the start of a 2 s rumble gives a normalized time of 0.25.
             // Past the end, the value stays at 1, so Ramp rumbles hold their final curve value.
-            float fNormalizedTime = Mathf.Clamp01((Time.unscaledTime - fStartTime) / fDuration);
+            float fNormalizedTime = Mathf.Clamp01((Time.unscaledTime - _rumbleRuntimeData.m_fStartTime) / fDuration);
             float fCurrentIntensity = _rumbleRuntimeData.m_rumbleData.RumbleCurve.Evaluate(fNormalizedTime);
 
             // With intensity 0.8, a curve value of 0.5 and the 0.5 multiplier, the motor level is
@@ -247,9 +246,7 @@ namespace ELLEDEX.InputUtils
 
             float fDuration = _playerRumbleData.m_fDurationOverride == -1.0f ? _playerRumbleData.m_rumbleData.fDuration : _playerRumbleData.m_fDurationOverride;
 
-            RumbleData rumbleData = _playerRumbleData.m_rumbleData;
-
-            switch(rumbleData.eRumbleType)
+            switch(_playerRumbleData.m_rumbleData.eRumbleType)
             {
                 case RumbleData.RumbleType.Burst:
                     // Burst rumbles end once the elapsed time reaches the duration.
@@ -418,7 +415,7 @@ namespace ELLEDEX.InputUtils
         /// <summary>
         /// Resets its field variables.
         /// </summary>
-        public void Dipose()
+        public void Dispose()
         {
             // Clears the reference so this handle cannot be reused. Calling StopRumble on it later
             // only sets a flag on an object that is no longer in any list.
